@@ -1,0 +1,7 @@
+using Drawing = System.Drawing;
+
+using Aspose.BarCode;
+
+
+namespace ShareUtilities.BarcodeImageLibrary {
+}

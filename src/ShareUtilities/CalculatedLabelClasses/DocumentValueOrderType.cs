@@ -1,0 +1,8 @@
+namespace ShareUtilities.CalculatedLabelClasses
+{
+    public enum DocumentOrderType
+    {
+        Order,
+        Transfer
+    }
+}

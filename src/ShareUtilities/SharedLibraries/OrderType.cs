@@ -1,0 +1,8 @@
+namespace ShareUtilities.SharedLibraries
+{
+    public enum OrderType
+    {
+        SalesOrder,
+        TransferOrder
+    }
+}
