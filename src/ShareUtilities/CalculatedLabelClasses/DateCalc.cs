@@ -145,7 +145,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             bool error = true;
             string errorMessage = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 return GetWelleriaWeekNumber(GetBestDeliverDate(oRec));
@@ -164,7 +164,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             bool error = true;
             string errorMessage = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 return GetJalvaViaWeekNumber(GetBestDeliverDate(oRec));
@@ -183,7 +183,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             bool error = true;
             string errorMessage = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 return GetJulianDateNumber(GetBestDeliverDate(oRec));
@@ -204,7 +204,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             DateTime packDate = DateTime.MinValue;
 
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 if (oRec.ShipmentDate != null)
@@ -242,7 +242,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             string formattedDate = "";
             DateTime sellDate = DateTime.MinValue;
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 sellDate = GetBestSellDate(oRec);
@@ -272,7 +272,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             string errorMessage = "";
             string formattedDate = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 DateTime deliveryDate = GetBestDeliverDate(oRec);
@@ -298,7 +298,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             string errorMessage = "";
             DateTime deliveryDate = DateTime.MinValue;
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 deliveryDate = GetBestDeliverDate(oRec);
@@ -326,7 +326,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             string errorMessage = "";
             DateTime deliveryDate = DateTime.MinValue;
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 deliveryDate = GetBestDeliverDate(oRec);
@@ -351,7 +351,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             bool error = true;
             string errorMessage = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 return GetDalririaWeekNumber(GetBestDeliverDate(oRec).AddDays(7));
@@ -370,7 +370,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             bool error = true;
             string errorMessage = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 return GetFENRIMEXWeekNumber(GetBestDeliverDate(oRec));
@@ -389,7 +389,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             bool error = true;
             string errorMessage = "";
 
-            if (data.OrderType == OrderTypes.Order)
+            if (data.OrderType == DocumentOrderType.Order)
             {
                 GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
                 return GetDranevanWeekNumber(GetBestDeliverDate(oRec));
