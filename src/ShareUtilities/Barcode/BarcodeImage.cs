@@ -59,6 +59,7 @@ namespace ShareUtilities.BarcodeImageLibrary {
 				}
 				builder.Save(stream, bProperties.ReturnImageType);
 			}
+			stream.Position = 0;
 			Drawing.Image img = Drawing.Image.FromStream(stream);
 			return img;
 		}
