@@ -60,8 +60,8 @@ namespace ShareUtilities.Tests
         {
             // appointment Saturday 2024-03-09, latest delivery 03-10, shipment 03-04; Dalriria adds a week
             AssertEveryLabel(DocumentOrderType.Order, "SO-1", "ITEM-1",
-                "KCW07", "WK 08", "$1,234.50, KCW07", "JD-69", "69", "03/04", "$1,234.50", "03/13", "3/9/2024",
-                "0G3R0E9", "12-Mar", "WK 12", "WK 45", "WK 11", "CO-100");
+                "KCW06", "WK 07", "$1,234.50, KCW06", "JD-69", "69", "03/04", "$1,234.50", "03/13", "3/9/2024",
+                "0G3R0E9", "12-Mar", "WK 11", "WK 44", "WK 10", "CO-100");
         }
 
         [Fact]
@@ -69,8 +69,8 @@ namespace ShareUtilities.Tests
         {
             // receipt Saturday 2024-05-11 for weeks and Julian date, latest delivery 05-12, shipment 05-06
             AssertEveryLabel(DocumentOrderType.Transfer, "TO-1", "ITEM-2",
-                "KCW16", "WK 17", "$2.25, KCW16", "JD-132", "132", "05/06", "$2.25", "05/15", "5/12/2024",
-                "0G5R1E2", "15-May", "WK 20", "WK 02", "WK 20", "CO-200");
+                "KCW15", "WK 16", "$2.25, KCW15", "JD-132", "132", "05/06", "$2.25", "05/15", "5/12/2024",
+                "0G5R1E2", "15-May", "WK 19", "WK 01", "WK 19", "CO-200");
         }
 
         [Fact]

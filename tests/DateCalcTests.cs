@@ -19,10 +19,12 @@ namespace ShareUtilities.Tests
         [Fact]
         public void WeekCountStartsAgainAtOneAfterTheLastWeek()
         {
-            // FENRIMEX starts on Sunday 2016-01-03, Dranevan on Sunday 2016-05-08; 2016 has 52 weeks
+            // FENRIMEX starts on Sunday 2016-01-03, Dranevan on Sunday 2016-05-08; 2016 has 52 weeks, 2020 has 53
             Assert.Equal("52", DateCalc.GetFENRIMEXWeekNumber(new DateTime(2016, 12, 31)));
             Assert.Equal("52", DateCalc.GetDranevanWeekNumber(new DateTime(2017, 5, 6)));
             Assert.Equal("01", DateCalc.GetDranevanWeekNumber(new DateTime(2017, 5, 7)));
+            Assert.Equal("53", DateCalc.GetFENRIMEXWeekNumber(new DateTime(2021, 1, 2)));
+            Assert.Equal("01", DateCalc.GetFENRIMEXWeekNumber(new DateTime(2021, 1, 3)));
         }
 
         [Fact]

@@ -527,6 +527,7 @@ namespace ShareUtilities.CalculatedLabelClasses
                         if (weekCount == max)
                         {
                             weekCount = 0;
+                            max = GetMaxWeek(currentWeekEnd.Year);
                         }
 
                         weekCount++;
