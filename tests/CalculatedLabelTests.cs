@@ -79,6 +79,7 @@ namespace ShareUtilities.Tests
             Assert.Equal("3/10/2024", Label(LabelEnums.LabelType.DELIVERY_DATE, DocumentOrderType.Order, "SO-2", "ITEM-1"));
             Assert.Equal("3/8/2024", Label(LabelEnums.LabelType.DELIVERY_DATE, DocumentOrderType.Order, "SO-3", "ITEM-1"));
             Assert.Equal("5/10/2024", Label(LabelEnums.LabelType.DELIVERY_DATE, DocumentOrderType.Transfer, "TO-2", "ITEM-2"));
+            Assert.Equal("KCW15", Label(LabelEnums.LabelType.KCW, DocumentOrderType.Transfer, "TO-2", "ITEM-2"));
         }
 
         [Fact]

@@ -153,7 +153,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             else
             {
                 GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
-                return GetWelleriaWeekNumber(oRec.ReceiptDate.Value);
+                return GetWelleriaWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
 
@@ -172,7 +172,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             else
             {
                 GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
-                return GetJalvaViaWeekNumber((DateTime)oRec.ReceiptDate);
+                return GetJalvaViaWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
 
@@ -191,7 +191,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             else
             {
                 GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
-                return GetJulianDateNumber((DateTime)oRec.ReceiptDate);
+                return GetJulianDateNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
 
@@ -359,7 +359,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             else
             {
                 GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
-                return GetDalririaWeekNumber((DateTime)oRec.ReceiptDate);
+                return GetDalririaWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
 
@@ -378,7 +378,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             else
             {
                 GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
-                return GetFENRIMEXWeekNumber((DateTime)oRec.ReceiptDate);
+                return GetFENRIMEXWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
 
@@ -397,7 +397,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             else
             {
                 GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
-                return GetDranevanWeekNumber((DateTime)oRec.ReceiptDate);
+                return GetDranevanWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
 
