@@ -142,17 +142,17 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetWelleriaWeekNumber(GetBestDeliverDate(oRec));
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetWelleriaWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
@@ -161,17 +161,17 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetJalvaViaWeekNumber(GetBestDeliverDate(oRec));
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetJalvaViaWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
@@ -180,17 +180,17 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetJulianDateNumber(GetBestDeliverDate(oRec));
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetJulianDateNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
@@ -199,14 +199,14 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
             DateTime packDate = DateTime.MinValue;
 
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 if (oRec.ShipmentDate != null)
                 {
                     if (oRec.ShipmentDate > new DateTime(2016, 1, 1))
@@ -217,7 +217,7 @@ namespace ShareUtilities.CalculatedLabelClasses
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 if (oRec.ShipmentDate != null)
                 {
                     if (oRec.ShipmentDate > new DateTime(2016, 1, 1))
@@ -237,20 +237,20 @@ namespace ShareUtilities.CalculatedLabelClasses
 
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
             string formattedDate = "";
             DateTime sellDate = DateTime.MinValue;
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 sellDate = GetBestSellDate(oRec);
             }
             else
             {
 
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 sellDate = GetBestSellDate(oRec);
             }
 
@@ -268,20 +268,20 @@ namespace ShareUtilities.CalculatedLabelClasses
             SharedODataService oService = new SharedODataService();
 
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
             string formattedDate = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 DateTime deliveryDate = GetBestDeliverDate(oRec);
                 formattedDate = deliveryDate.ToShortDateString();
 
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 formattedDate = GetBestDeliverDate(oRec).ToShortDateString();
             }
 
@@ -294,19 +294,19 @@ namespace ShareUtilities.CalculatedLabelClasses
             SharedODataService oService = new SharedODataService();
 
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
             DateTime deliveryDate = DateTime.MinValue;
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 deliveryDate = GetBestDeliverDate(oRec);
 
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 deliveryDate = GetBestDeliverDate(oRec);
             }
 
@@ -322,19 +322,19 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
             DateTime deliveryDate = DateTime.MinValue;
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 deliveryDate = GetBestDeliverDate(oRec);
 
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 deliveryDate = GetBestDeliverDate(oRec);
             }
 
@@ -348,17 +348,17 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetDalririaWeekNumber(GetBestDeliverDate(oRec).AddDays(7));
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetDalririaWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
@@ -367,17 +367,17 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetFENRIMEXWeekNumber(GetBestDeliverDate(oRec));
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetFENRIMEXWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
@@ -386,17 +386,17 @@ namespace ShareUtilities.CalculatedLabelClasses
         {
             SharedODataService oService = new SharedODataService();
 
-            bool error = true;
+            bool success = true;
             string errorMessage = "";
 
             if (data.OrderType == DocumentOrderType.Order)
             {
-                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetSalesLine oRec = oService.GetSalesLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetDranevanWeekNumber(GetBestDeliverDate(oRec));
             }
             else
             {
-                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref error, ref errorMessage);
+                GetTransferLine oRec = oService.GetTransferLine(data.OrderNumber, data.ItemNumber, ref success, ref errorMessage);
                 return GetDranevanWeekNumber(oRec.ReceiptDate ?? GetBestDeliverDate(oRec));
             }
         }
