@@ -64,12 +64,12 @@ namespace ShareUtilities.SharedLibraries
                 oTransferLine = null;
                 var queryfilter = string.Format("DocumentNo eq '{0}' and ItemNo eq '{1}' ",
                     EscapeODataLiteral(orderNumber), EscapeODataLiteral(itemNo));
-                var qryGetSalesLine =
+                var qryGetTransferLine =
                     GCOData.GetTransferLine
                     .AddQueryOption("$filter", queryfilter)
                     .Execute();
 
-                foreach (var oline in qryGetSalesLine)
+                foreach (var oline in qryGetTransferLine)
                 {
                     oTransferLine = oline;
                     
@@ -106,14 +106,14 @@ namespace ShareUtilities.SharedLibraries
             {
                 oExtraOrderData = null;
                 var queryfilter = string.Format("DocumentNo eq '{0}' ", EscapeODataLiteral(orderNumber));
-                var qryGetSalesLine =
+                var qryGetExtraOrderData =
                     GCOData.GetExtraOrderData
                     .AddQueryOption("$filter", queryfilter)
                     .Execute();
 
                 
 
-                foreach (var oline in qryGetSalesLine)
+                foreach (var oline in qryGetExtraOrderData)
                 {
                     if (orderType == OrderType.SalesOrder)
                     {
