@@ -100,7 +100,7 @@ namespace ShareUtilities.SharedLibraries
         {
             success = true;
             message = "";
-            var oExtraOrderData = (GetExtraOrderData)null;
+            GetExtraOrderData oExtraOrderData = null;
 
             try
             {
