@@ -1,7 +1,0 @@
-using Drawing = System.Drawing;
-
-using Aspose.BarCode;
-
-
-namespace ShareUtilities.BarcodeImageLibrary {
-}
